@@ -1,0 +1,15 @@
+using Data.Models;
+using Data.Repositories;
+using System;
+using System.Threading.Tasks;
+
+namespace bussines.Services
+{
+    public class VendorService : BaseService<Vendor>
+    {
+        public async Task<Vendor> GetProductionVendor(long CopmanyId)
+        {
+            return await VendorRepository.GetProductionVendor(Repository, CopmanyId);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Data.Models;
+
+namespace bussines.Services
+{
+    public class AddressService : BaseService<Address>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Data.Models;
+using Data.Repositories;
+
+namespace bussines.Services
+{
+   public class CropService : BaseService<Crop>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Data.Models;
+
+namespace bussines.Services
+{
+    public class WorkCategoryService : BaseService<WorkCategory>
+    {
+    }
+}

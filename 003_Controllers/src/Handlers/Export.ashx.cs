@@ -1,0 +1,34 @@
+using System;
+using System.Web;
+using bussines.Managers;
+
+namespace WebAppDp.Handlers
+{
+    public class Export : IHttpHandler
+    {
+        public void ProcessRequest(HttpContext context)
+        {
+            var year = DateTimeOffset.UtcNow.Year;
+            var yearStr = context.Request.QueryString["year"];
+            if(!string.IsNullOrEmpty(yearStr))
+            {
+                year = int.Parse(yearStr);
+            }
+            context.Response.StatusCode = 200;
+            context.Response.AddHeader("content-disposition", "attachment; filename=export.xlsx");
+            context.Response.ContentType = "application/octet-stream";
+            using(var stream = new ExportManager().ExportCropRotationExcel(year))
+            {
+                stream.CopyTo(context.Response.OutputStream);
+            }
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using bussines.Services;
+using Data.Models;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Web.Http;
+using WebAppDp.Helpers;
+using WebAppDp.ViewModels;
+
+namespace WebAppDp.Controllers
+{
+    [RoutePrefix("costPlan")]
+    [Authorize]
+    public class CostPlanController : BaseController<CostPlan, CostPlanViewModel>
+    {
+        private CostPlanService service;
+        public CostPlanService Service { get => service; set => service = value; }
+        public CostPlanController(CostPlanService service) : base(service) { }
+        [Route("crp/{crpId}")]
+        [HttpGet]
+        public async Task<IEnumerable<CostPlanViewModel>> GetAllCategory(long crpId) {
+            return await Task.Run(
+                    () =>
+                    {
+                        var renosSetup = Service.GetAllCrp(crpId).Result;
+                        return DataToModels(renosSetup);
+                    });
+        }
+
+        [Route("loadWorkPlan")]
+        [HttpPost]
+        public async Task<IEnumerable<Data.Attributes.WorkPlan>> LoadWorkPlan(FromToViewModel model)
+        {
+            var id = IdentityHelper.CurrentUser.CompanyId;
+            var objData = await Task.FromResult(Service.GetWorkPlan(id, model.From, model.To, model.Type).Result);
+            return objData;
+        }
+        protected override CostPlan ModelToData(CostPlanViewModel model)
+        {
+            var date = model.DateApplication;
+            var dateNow = model.DateCreate;
+            if (model.DateApplicationString != null)
+            {
+                date = DateTimeOffset.Parse(model.DateApplicationString);
+            }
+            if (model.DateCreateString != null)
+            {
+                dateNow = DateTimeOffset.Parse(model.DateCreateString);
+            }
+            return new CostPlan()
+            {
+                ActualCosts = model.ActualCosts,
+                AnticipatedCosts = model.AnticipatedCosts,
+                CreatedAt = model.CreatedAt,
+                CrpId = model.CrpId,
+                Dosage = model.Dosage,
+                Id = model.Id,
+                Status = model.Status,
+                StockItemId = model.StockItemId,
+                DateCreate = dateNow,
+                MachineryId = model.MachineryId,
+                WorkId = model.WorkId,
+                Quantiy = model.Quantiy,
+                N = model.N, S=model.S, P=model.P, K=model.K, FuelId = model.FuelId,
+                DateApplication = date
+            };
+        }
+
+        protected override CostPlanViewModel DataToModel(CostPlan data)
+        {
+            var mashinery = new MachineryViewModel();
+            var workCategory = new WorkCategoryViewModel();
+            var stockItem = new StockItemViewModel();
+            var fuelItem = new StockItemViewModel();
+            StockItemService stockItemService = new StockItemService();
+            if (data.MachineryId > 0)
+            {
+                var controller = new MachineryController();
+                mashinery = controller.Get(data.MachineryId).Result;
+            }
+            if (data.WorkId > 0)
+            {
+                var controller = new WorkCategoryController();
+                workCategory = controller.Get(data.WorkId).Result;
+            }
+            if (data.StockItemId > 0)
+            {
+                var controller = new StockItemController(stockItemService);
+                stockItem = controller.Get(data.StockItemId).Result;
+            }
+            if (data.FuelId > 0)
+            {
+                var controller = new StockItemController(stockItemService);
+                fuelItem = controller.Get(data.FuelId).Result;
+            }
+            return new CostPlanViewModel()
+            {
+                ActualCosts = data.ActualCosts,
+                AnticipatedCosts = data.AnticipatedCosts,
+                CreatedAt = data.CreatedAt,
+                CrpId = data.CrpId,
+                Dosage = data.Dosage,
+                Id = data.Id,
+                Status = data.Status,
+                StockItemId = data.StockItemId,
+                MachineryId = data.MachineryId,
+                WorkId = data.WorkId,
+                Quantiy = data.Quantiy,
+                N = data.N, S=data.S, P=data.P, K=data.K,
+                machinery = mashinery,
+                stockItem = stockItem,
+                workCategory = workCategory,
+                openStatus = false,
+                FuelId = data.FuelId,
+                fuelItem = fuelItem,
+                DateCreate = data.DateCreate,
+                DateApplication = data.DateApplication
+            };
+        }
+    }
+}

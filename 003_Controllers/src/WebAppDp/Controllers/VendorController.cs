@@ -1,0 +1,112 @@
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+using System.Web;
+using System.Web.Http;
+using WebAppDp.Helpers;
+using WebAppDp.ViewModels;
+
+namespace WebAppDp.Controllers
+{
+    [RoutePrefix("Vendor")]
+    public class VendorController : BaseController<Data.Models.Vendor, VendorViewModel>
+    {
+        bussines.Services.VendorService bv;
+        private bussines.Services.VendorService Service
+        {
+            get
+            {
+                return bv;
+            }
+
+            set
+            {
+                bv = value;
+            }
+        }
+
+        public VendorController(bussines.Services.VendorService service) : base(service)
+        {
+            Service = service;
+        }
+
+        [Route("getProduction")]
+        [HttpGet]
+        public async Task<Data.Models.Vendor> GetProductionVendor()
+        {
+            var model = await Service.GetProductionVendor(IdentityHelper.CurrentUser.CompanyId);
+            return model;
+        }
+
+        protected override Data.Models.Vendor ModelToData(VendorViewModel model)
+        {
+            long companyId = 0;
+            if (model.Production)
+            { companyId = model.CompanyId; }
+            else { companyId = IdentityHelper.CurrentUser.CompanyId; }
+            var data = new Data.Models.Vendor()
+            {
+                AddressId = model.AddressId,
+                CompanyId = companyId,
+                ContactId = model.ContactId,
+                CreatedAt = model.CreatedAt,
+                Dic = model.Dic,
+                Ico = model.Ico,
+                Id = model.Id,
+                Name = model.Name,
+                Production = model.Production,
+                BankAccountId= model.BankAccountId
+
+            };
+            return data;
+        }
+
+        protected override VendorViewModel DataToModel(Data.Models.Vendor data)
+        {
+            bool editable = true;
+            var address = new Data.Models.Address();
+            var contact = new Data.Models.Contact();
+            var bankAccount = new Data.Models.BankAccount();
+            var addressService = new bussines.Services.AddressService();
+            var contactService = new bussines.Services.ContactService();
+            var bankAccountService = new bussines.Services.BankAccountService();
+            if (data.AddressId > 0)
+            {
+                address = addressService.GetById(data.AddressId).Result;
+            }
+            if (data.ContactId > 0)
+            {
+                contact = contactService.GetById(data.ContactId).Result;
+            }
+            if (data.BankAccountId > 0)
+            {
+                bankAccount = bankAccountService.GetById(data.BankAccountId).Result;
+            }                      
+
+            if (data.Name == "Vlastní výroba")
+            {
+                editable = false;
+            }
+            var model = new VendorViewModel()
+            {
+                AddressId = data.AddressId,
+                CompanyId = data.CompanyId,
+                ContactId = data.ContactId,
+                CreatedAt = data.CreatedAt,
+                Dic = data.Dic,
+                Ico = data.Ico,
+                Id = data.Id,
+                Name = data.Name,
+                Production = data.Production,
+                editable = editable,
+                BankAccountId = data.BankAccountId,
+                AddresModel = address,
+                ContactModel = contact,
+                BankAccountModel = bankAccount
+
+
+            };
+            return model;
+        }
+    }
+}
