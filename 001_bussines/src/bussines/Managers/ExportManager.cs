@@ -15,7 +15,7 @@ namespace bussines.Managers
 
         const int HEIGHT_OFFSET = 2;
 
-        public Stream ExportCropRotationExcel(int year)
+        public Stream ExportCropRotationExcel(int year, long companyId)
         {
             var rootTemp = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xlsx");
             var assembly = Assembly.GetExecutingAssembly();
@@ -36,6 +36,20 @@ namespace bussines.Managers
 
             Worksheet worksheet = (Worksheet)excelBook.Sheets[1];
 
+            var partService = new PartSoilBlockService();
+            var cropService = new CropService();
+            var row = HEIGHT_OFFSET + 1;
+            foreach (var plan in planService.GetPlansByYear(year, companyId).Result)
+            {
+                var part = partService.GetById(plan.PartSoilBlockId).Result;
+                var crop = cropService.GetById(plan.CropId).Result;
+                worksheet.Cells[row, 1] = part?.Description;
+                worksheet.Cells[row, 2] = crop?.Name;
+                worksheet.Cells[row, 3] = part?.Area;
+                worksheet.Cells[row, 4] = plan.AverageYield;
+                worksheet.Cells[row, 5] = plan.Costs;
+                row++;
+            }
 
             excelBook.Save();
             excelBook.Close(true);

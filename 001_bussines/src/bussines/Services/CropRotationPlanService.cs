@@ -22,7 +22,7 @@ namespace bussines.Services
         }
         public async Task<IEnumerable<CropRotationPlan>> GetPlansByYearPartSoilBlockId(long year, long partSoildBlockId)
         {
-            return await CropRotationPlanRepository.GetPlansByYear(Repository, year, partSoildBlockId);
+            return await CropRotationPlanRepository.GetPlansByYearPartSoilBlock(Repository, year, partSoildBlockId);
         }
 
         public async Task<IEnumerable<Data.Attributes.ActualCropStatus>> ActualCropStatus(long year,long companyId)

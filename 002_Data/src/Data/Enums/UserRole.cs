@@ -4,6 +4,7 @@ namespace Data.Enums
     {
         Guest,
         Admin,
-        Member
+        Member,
+        Moderator
     }
 }

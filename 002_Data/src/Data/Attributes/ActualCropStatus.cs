@@ -1,0 +1,8 @@
+namespace Data.Attributes
+{
+    public class ActualCropStatus
+    {
+        public string Name { get; set; }
+        public double TotalArea { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Data.Attributes
+{
+    [AttributeUsage(AttributeTargets.Property)]
+    public class IgnoreDB : Attribute
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Data.Models
+{
+    public class Warehouse : BaseModel
+    {
+    }
+}
