@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using bussines.Managers;
+using WebAppDp.Helpers;
 
 namespace WebAppDp.Handlers
 {
@@ -17,7 +18,7 @@ namespace WebAppDp.Handlers
             context.Response.StatusCode = 200;
             context.Response.AddHeader("content-disposition", "attachment; filename=export.xlsx");
             context.Response.ContentType = "application/octet-stream";
-            using(var stream = new ExportManager().ExportCropRotationExcel(year))
+            using(var stream = new ExportManager().ExportCropRotationExcel(year, IdentityHelper.CurrentUser.CompanyId))
             {
                 stream.CopyTo(context.Response.OutputStream);
             }

@@ -5,6 +5,7 @@ using Microsoft.Owin.Security.OAuth;
 using WebAppDp.Providers;
 using Owin;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Web.Http.Controllers;
 using System.Web.Http.Routing;
@@ -71,7 +72,8 @@ namespace WebAppDp
         {
             protected override IReadOnlyList<IDirectRouteFactory> GetActionRouteFactories(HttpActionDescriptor actionDescriptor)
             {
-                return actionDescriptor.GetCustomAttributes<IDirectRouteFactory>(inherit: true);
+                // Distinct: Mono gives an attribute of a method declared in a base class twice
+                return actionDescriptor.GetCustomAttributes<IDirectRouteFactory>(inherit: true).Distinct().ToList();
             }
         }
 

@@ -1,0 +1,6 @@
+namespace WebAppDp.Interfaces
+{
+    public interface IViewModel
+    {
+    }
+}

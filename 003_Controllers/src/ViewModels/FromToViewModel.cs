@@ -1,0 +1,9 @@
+namespace WebAppDp.ViewModels
+{
+    public class FromToViewModel
+    {
+        public string From { get; set; }
+        public string To { get; set; }
+        public bool Type { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using Data.Models;
+using WebAppDp.Interfaces;
+
+namespace WebAppDp.ViewModels
+{
+    public class WcatToMachineViewModel : WcatToMachine, IViewModel
+    {
+    }
+}
