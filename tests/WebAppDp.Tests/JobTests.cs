@@ -258,12 +258,14 @@ namespace WebAppDp.Tests
             {
                 var strings = new StreamReader(workbook.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
                 var sheet = new StreamReader(workbook.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
-                Assert.Contains("Díl Sója", strings);
-                Assert.Contains("Sója", strings);
+                Assert.Contains("<t>Díl Sója</t>", strings);
+                Assert.Contains("<t>Sója</t>", strings);
                 Assert.DoesNotContain("Proso", strings);
                 Assert.DoesNotContain("Lnička", strings);
                 Assert.Contains("<row r=\"3\">", sheet);
                 Assert.DoesNotContain("<row r=\"4\">", sheet);
+                Assert.Contains("<v>9</v>", sheet);
+                Assert.Contains("<v>6.5</v>", sheet);
                 Assert.Contains("<v>12000</v>", sheet);
             }
         }
