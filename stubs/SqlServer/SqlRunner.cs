@@ -171,7 +171,7 @@ namespace SqlServer
                 {
                     var item = text.Substring(start, i - start).Trim();
                     var alias = Regex.Match(item, @"^(.*?)\s+(?:AS\s+)?\[?(\w+)\]?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                    if (alias.Success && !alias.Groups[1].Value.TrimEnd().EndsWith(" AS", StringComparison.OrdinalIgnoreCase))
+                    if (alias.Success)
                     {
                         list[alias.Groups[2].Value] = alias.Groups[1].Value.Trim();
                     }

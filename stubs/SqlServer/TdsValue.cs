@@ -21,8 +21,6 @@ namespace SqlServer
                 case 0x68: // BITN
                 case 0x6D: // FLTN
                 case 0x6F: // DATETIMN
-                case 0x6E: // MONEYN
-                case 0x24: // GUID
                     reader.ReadByte();
                     return FixedLength(type, reader.ReadBytes(reader.ReadByte()));
                 case 0x6A: // DECIMALN
@@ -37,9 +35,6 @@ namespace SqlServer
                     var magnitude = new System.Numerics.BigInteger(bytes.AsSpan(1), isUnsigned: true);
                     magnitude = bytes[0] == 1 ? magnitude : -magnitude;
                     return (decimal)magnitude / (decimal)Math.Pow(10, scale);
-                case 0x28: // DATEN
-                    var date = reader.ReadBytes(reader.ReadByte());
-                    return date.Length == 0 ? (object)null : DateZero.AddDays(UInt(date, 0, 3));
                 case 0x2A: // DATETIME2N
                 case 0x2B: // DATETIMEOFFSETN
                     var timeScale = reader.ReadByte();
@@ -58,20 +53,10 @@ namespace SqlServer
                     var offset = TimeSpan.FromMinutes(BitConverter.ToInt16(value, timeLength + 3));
                     return new DateTimeOffset(moment.Add(offset), offset);
                 case 0xE7: // NVARCHAR
-                case 0xEF: // NCHAR
-                case 0xA7: // VARCHAR
-                case 0xAF: // CHAR
                     var maxLength = reader.ReadUInt16();
                     reader.ReadBytes(5);
                     var text = maxLength == 0xFFFF ? ReadPlp(reader) : ReadShort(reader);
-                    if (text == null)
-                    {
-                        return null;
-                    }
-                    return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(text) : Encoding.Latin1.GetString(text);
-                case 0xA5: // VARBINARY
-                case 0xAD: // BINARY
-                    return reader.ReadUInt16() == 0xFFFF ? ReadPlp(reader) : ReadShort(reader);
+                    return text == null ? null : Encoding.Unicode.GetString(text);
                 default:
                     throw new NotSupportedException("TDS type 0x" + type.ToString("X2"));
             }
@@ -91,17 +76,8 @@ namespace SqlServer
                     return value[0] != 0;
                 case 0x6D:
                     return value.Length == 4 ? BitConverter.ToSingle(value, 0) : (object)BitConverter.ToDouble(value, 0);
-                case 0x6F:
-                    if (value.Length == 4)
-                    {
-                        return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(value, 0)).AddMinutes(BitConverter.ToUInt16(value, 2));
-                    }
-                    return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(value, 0)).AddTicks(BitConverter.ToUInt32(value, 4) * TimeSpan.TicksPerSecond / 300);
-                case 0x6E:
-                    var money = value.Length == 4 ? BitConverter.ToInt32(value, 0) : ((long)BitConverter.ToInt32(value, 0) << 32) | BitConverter.ToUInt32(value, 4);
-                    return money / 10000m;
                 default:
-                    return new Guid(value);
+                    return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(value, 0)).AddTicks(BitConverter.ToUInt32(value, 4) * TimeSpan.TicksPerSecond / 300);
             }
         }
 
