@@ -74,13 +74,7 @@ namespace SqlServer
                     return new StatementResult { RowCount = reader.RecordsAffected };
                 }
                 var declaredTypes = Enumerable.Range(0, reader.FieldCount).Select(reader.GetDataTypeName).ToList();
-                var rows = new List<object[]>();
-                while (reader.Read())
-                {
-                    var row = new object[reader.FieldCount];
-                    reader.GetValues(row);
-                    rows.Add(row);
-                }
+                var rows = ReadRows(reader);
                 var expressions = SelectList(sql);
                 var columns = new List<Column>();
                 for (var i = 0; i < reader.FieldCount; i++)
@@ -101,15 +95,20 @@ namespace SqlServer
             using (var command = new SqliteCommand(sql, connection))
             using (var reader = command.ExecuteReader())
             {
-                var rows = new List<object[]>();
-                while (reader.Read())
-                {
-                    var row = new object[reader.FieldCount];
-                    reader.GetValues(row);
-                    rows.Add(row);
-                }
-                return rows;
+                return ReadRows(reader);
             }
+        }
+
+        private static List<object[]> ReadRows(SqliteDataReader reader)
+        {
+            var rows = new List<object[]>();
+            while (reader.Read())
+            {
+                var row = new object[reader.FieldCount];
+                reader.GetValues(row);
+                rows.Add(row);
+            }
+            return rows;
         }
 
         private static object ToSqlite(object value)
