@@ -1,4 +1,5 @@
 // Stand-in for Microsoft.Office.Interop.Excel.Workbooks: opens an .xlsx file with EPPlus.
+using System.Collections.Generic;
 using System.IO;
 using OfficeOpenXml;
 
@@ -6,9 +7,13 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Workbooks
     {
+        internal List<Workbook> Opened { get; } = new List<Workbook>();
+
         public Workbook Open(string filename)
         {
-            return new Workbook(new ExcelPackage(new FileInfo(filename)));
+            var workbook = new Workbook(new ExcelPackage(new FileInfo(filename)));
+            Opened.Add(workbook);
+            return workbook;
         }
     }
 }

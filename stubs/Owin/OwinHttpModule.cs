@@ -1,6 +1,7 @@
 // Stand-in for Katana's Microsoft.Owin.Host.SystemWeb: finds Startup by the owin:appStartup setting, runs its
 // Configuration once, then for each ASP.NET request: signs in a bearer token, answers the token endpoint with the
-// project's provider, and hands requests that match a Web API route to Web API; the rest go on to ASP.NET.
+// project's provider (over plain HTTP only with AllowInsecureHttp, as Katana does), and hands requests that match a
+// Web API route to Web API; the rest go on to ASP.NET.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -79,6 +80,7 @@ namespace Microsoft.Owin.Host.SystemWeb
             var context = application.Context;
             var server = Get<OAuthAuthorizationServerOptions>(app, AppBuilderExtensions.AuthorizationServer);
             if (server != null && context.Request.HttpMethod == "POST"
+                && (server.AllowInsecureHttp || context.Request.IsSecureConnection)
                 && string.Equals(context.Request.Path, server.TokenEndpointPath.Value, StringComparison.OrdinalIgnoreCase))
             {
                 IssueToken(context, server);

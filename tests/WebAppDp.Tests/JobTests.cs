@@ -9,9 +9,9 @@ namespace WebAppDp.Tests
     public class JobTests
     {
         // The CRUD that BaseController gives: create, read, update, list, delete.
-        private static async Task Crud(string prefix, string field, object first, object second, object rest = null)
+        private static async Task Crud(string prefix, string field, object first, object second, object rest = null, Api api = null)
         {
-            var api = await Api.Register();
+            api = api ?? await Api.Register();
             var body = JsonNode.Parse(System.Text.Json.JsonSerializer.Serialize(rest ?? new { })).AsObject();
             body[field] = JsonValue.Create(first);
             var id = (long)await api.Post(prefix, body);
@@ -137,9 +137,9 @@ namespace WebAppDp.Tests
         [Fact]
         public async Task HarvestedCrops()
         {
-            await Crud("harvestedCrop", "cost", 100.5, 150.5, new { cropId = 1, quantity = 4 });
             var api = await Api.Register();
             var crop = (long)await api.Post("Crop", new { name = "Řepka" });
+            await Crud("harvestedCrop", "cost", 100.5, 150.5, new { cropId = crop, quantity = 4 }, api);
             await api.Post("harvestedCrop", new { cropId = crop, quantity = 4, cost = 100 });
             Assert.Single(await api.List($"harvestedCrop/getByCrop/{crop}"));
             var harvested = (await api.List("harvestedCrop")).Single();
@@ -187,7 +187,7 @@ namespace WebAppDp.Tests
         {
             var api = await Api.Register();
             var farm = await Farm.Create(api, "Kukuřice", Api.Year, 8);
-            await Crud("crp", "description", "první", "druhý", new { partSoilBlockId = farm.Part, cropId = farm.Crop });
+            await Crud("crp", "description", "první", "druhý", new { partSoilBlockId = farm.Part, cropId = farm.Crop }, api);
             Assert.Equal(farm.Plan, (long)(await api.Get($"crp/crp/{farm.Part}"))["id"]);
             var plan = (await api.List($"crp/all/{Api.Year}")).Single();
             Assert.Equal("Kukuřice", (string)plan["crop"]["name"]);
@@ -241,6 +241,8 @@ namespace WebAppDp.Tests
             Assert.True((bool)await api.Get($"invoice/setStateTrue/{id}"));
             Assert.Equal("Uhrazeno", (string)(await api.Get($"invoice/{id}"))["payStateName"]);
             await api.Get($"invoice/setStateFalse/{id}");
+            var other = await Api.Register();
+            Assert.Equal(HttpStatusCode.NotFound, (await other.Send(HttpMethod.Get, $"invoice/setStateTrue/{id}")).StatusCode);
             var unpaid = await api.Post("invoice/getAllFalseInvoice", new { from = $"{Api.Year}-01-01", to = $"{Api.Year}-12-31" });
             Assert.Equal("Neuhrazeno", (string)unpaid.AsArray().Single()["payStateName"]);
         }

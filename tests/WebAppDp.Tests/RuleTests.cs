@@ -151,6 +151,13 @@ namespace WebAppDp.Tests
             Assert.Empty(await other.List($"crp/actualCropStatus/{Api.Year}"));
             Assert.Empty((await other.Post("businessRecord/getAllFromTo", new { from = $"{Api.Year}-01-01", to = $"{Api.Year}-12-31" })).AsArray());
             Assert.Equal("Vlastní výroba", (string)(await other.List("Vendor")).Single()["name"]);
+            var crop = $"Crop/{farm.Crop}";
+            Assert.Equal(HttpStatusCode.NotFound, (await other.Send(HttpMethod.Get, crop)).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await other.Send(HttpMethod.Get, $"SoilBlock/get/{farm.Block}/year/{Api.Year}")).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await other.Send(HttpMethod.Post, crop, new { id = farm.Crop, name = "Len" })).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await other.Send(HttpMethod.Post, "Crop", new { id = farm.Crop, name = "Len" })).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await other.Send(HttpMethod.Delete, crop)).StatusCode);
+            Assert.Equal("Mák", (string)(await owner.Get(crop))["name"]);
         }
     }
 }

@@ -31,28 +31,45 @@ namespace bussines.Managers
             var planService = new CropRotationPlanService();
 
             var excelApp = new Application();
-
-            var excelBook = excelApp.Workbooks.Open(rootTemp);
-
-            Worksheet worksheet = (Worksheet)excelBook.Sheets[1];
-
-            var partService = new PartSoilBlockService();
-            var cropService = new CropService();
-            var row = HEIGHT_OFFSET + 1;
-            foreach (var plan in planService.GetPlansByYear(year, companyId).Result)
+            excelApp.DisplayAlerts = false;
+            Workbook excelBook = null;
+            Worksheet worksheet = null;
+            try
             {
-                var part = partService.GetById(plan.PartSoilBlockId).Result;
-                var crop = cropService.GetById(plan.CropId).Result;
-                worksheet.Cells[row, 1] = part?.Description;
-                worksheet.Cells[row, 2] = crop?.Name;
-                worksheet.Cells[row, 3] = part?.Area;
-                worksheet.Cells[row, 4] = plan.AverageYield;
-                worksheet.Cells[row, 5] = plan.Costs;
-                row++;
-            }
+                excelBook = excelApp.Workbooks.Open(rootTemp);
 
-            excelBook.Save();
-            excelBook.Close(true);
+                worksheet = (Worksheet)excelBook.Sheets[1];
+
+                var partService = new PartSoilBlockService();
+                var cropService = new CropService();
+                var row = HEIGHT_OFFSET + 1;
+                foreach (var plan in planService.GetPlansByYear(year, companyId).Result)
+                {
+                    var part = partService.GetById(plan.PartSoilBlockId).Result;
+                    var crop = cropService.GetById(plan.CropId).Result;
+                    worksheet.Cells[row, 1] = part?.Description;
+                    worksheet.Cells[row, 2] = crop?.Name;
+                    worksheet.Cells[row, 3] = part?.Area;
+                    worksheet.Cells[row, 4] = plan.AverageYield;
+                    worksheet.Cells[row, 5] = plan.Costs;
+                    row++;
+                }
+
+                excelBook.Save();
+                excelBook.Close(true);
+            }
+            finally
+            {
+                // Excel is quit and its objects released whether the export succeeds or throws
+                excelApp.Quit();
+                foreach (var excelObject in new object[] { worksheet, excelBook, excelApp })
+                {
+                    if (excelObject != null && Marshal.IsComObject(excelObject))
+                    {
+                        Marshal.ReleaseComObject(excelObject);
+                    }
+                }
+            }
 
             return new FileStream(rootTemp, FileMode.Open, FileAccess.Read);
         }

@@ -19,7 +19,7 @@ namespace WebAppDp
         {
             OAuthAuthorizationServerOptions serverOptions = new OAuthAuthorizationServerOptions()
             {
-                AllowInsecureHttp = true,
+                AllowInsecureHttp = System.Configuration.ConfigurationManager.AppSettings["AllowInsecureHttp"] == "true",
                 TokenEndpointPath = new PathString("/token"),
                 AccessTokenExpireTimeSpan = System.TimeSpan.FromDays(1),
                 Provider = new ApplicationOAuthProvider()

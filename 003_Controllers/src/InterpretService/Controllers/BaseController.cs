@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Web.Http;
@@ -43,7 +44,7 @@ namespace WebAppDp.Controllers
 
         public virtual async Task<TViewModel> Get(long id)
         {
-            var model = DataToModel(_service.GetById(id).Result);
+            var model = DataToModel(OwnOrNotFound(_service.GetById(id).Result));
             return await Task.FromResult(model);
         }
 
@@ -52,6 +53,7 @@ namespace WebAppDp.Controllers
         public virtual async Task<long> Post(TViewModel model)
         {
             var data = ModelToData(model);
+            OwnOrNotFound(_service.GetById(data.Id).Result);
             return await _service.Put(data);
         }
 
@@ -60,6 +62,7 @@ namespace WebAppDp.Controllers
         public virtual async Task<long> Put(long id, TViewModel model)
         {
             var data = ModelToData(model);
+            OwnOrNotFound(_service.GetById(data.Id).Result);
             return await _service.Put(data);
         }
 
@@ -67,7 +70,19 @@ namespace WebAppDp.Controllers
         [Route("{id:long}")]
         public virtual async Task Delete(long id)
         {
+            OwnOrNotFound(_service.GetById(id).Result);
             await _service.Delete(id);
+        }
+
+        // A record of another company is not found, as GetAll lists only the records of the user's company.
+        protected static TModel OwnOrNotFound(TModel data)
+        {
+            var companyId = typeof(TModel).GetProperty("CompanyId");
+            if (data != null && companyId != null && (long)companyId.GetValue(data) != IdentityHelper.CurrentUser.CompanyId)
+            {
+                throw new HttpResponseException(HttpStatusCode.NotFound);
+            }
+            return data;
         }
 
         protected abstract TModel ModelToData(TViewModel model);

@@ -65,6 +65,7 @@ namespace WebAppDp.Controllers
         [HttpGet]
         public async Task<bool> SetStateTrue(long invoiceId)
         {
+            OwnOrNotFound(Service.GetById(invoiceId).Result);
             return await Task.FromResult(Service.ChangePayState(invoiceId, true).Result);
         }
 
@@ -72,6 +73,7 @@ namespace WebAppDp.Controllers
         [HttpGet]
         public async Task<bool> SetStateFalse(long invoiceId)
         {
+            OwnOrNotFound(Service.GetById(invoiceId).Result);
             return await Task.FromResult(Service.ChangePayState(invoiceId, false).Result);
         }
 

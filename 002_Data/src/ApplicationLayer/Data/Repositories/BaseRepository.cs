@@ -64,9 +64,9 @@ namespace Data.Repositories
                         var TablaRelacion = string.Format(@"{0}To{1}", tableName, object1);
                         var KeyForeignKey = string.Format(@"{0}Id", tableName);
                         
-                        sql = string.Format(@"SELECT * FROM [{0}] WHERE {1} = @Id", TablaRelacion , KeyForeignKey);
+                        sql = string.Format(@"SELECT {2}Id FROM [{0}] WHERE {1} = @Id", TablaRelacion , KeyForeignKey, object1);
                         
-                        prop.SetValue(prop, (IEnumerable<object>)cn.Query(sql, new { Id = id }));
+                        prop.SetValue(item, cn.Query<long>(sql, new { Id = id }));
                     }
                 }
 
@@ -132,7 +132,7 @@ namespace Data.Repositories
                 cn.Open();
                 if (model.Id > 0)
                 {
-                    var props = typeof(T).GetProperties().Where(p => p.Name != "Id" && !p.GetCustomAttributes(typeof(IgnoreDB), false).Any());
+                    var props = typeof(T).GetProperties().Where(p => p.Name != "Id" && !p.GetCustomAttributes(false).Any(a => a.GetType() == typeof(IgnoreDB) || a.GetType() == typeof(ForeignKeys)));
                     var columns = props.Select(p => string.Format(@"{0} = @{0}", p.Name)).ToList();
                     var sql = string.Format(@"UPDATE [{0}] SET {1} WHERE Id = @Id", typeof(T).Name, string.Join(", ", columns));
                     cn.Query<long>(sql, model);

@@ -27,7 +27,7 @@ namespace WebAppDp.Controllers
         [HttpGet, Route("get/{id}/year/{year}")]
         public virtual async Task<SoilBlockViewModel> Get(long id, long year)
         {
-            var model = DataToModel(Service.GetById(id).Result, year);
+            var model = DataToModel(OwnOrNotFound(Service.GetById(id).Result), year);
             return await Task.FromResult<SoilBlockViewModel>(model);
         }
 
