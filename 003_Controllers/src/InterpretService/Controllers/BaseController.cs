@@ -53,7 +53,10 @@ namespace WebAppDp.Controllers
         public virtual async Task<long> Post(TViewModel model)
         {
             var data = ModelToData(model);
-            OwnOrNotFound(_service.GetById(data.Id).Result);
+            if (data.Id != 0)
+            {
+                OwnOrNotFound(_service.GetById(data.Id).Result);
+            }
             return await _service.Put(data);
         }
 
