@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the program on 127.0.0.1:8080: the SQL Server stand-in (stubs/SqlServer) on the schema, fastcgi-mono-server4
-# with the web application (003_Controllers/src) and nginx in front of it. "./run.sh stop" stops all three.
+# with the web application (WebAppDp) and nginx in front of it. "./run.sh stop" stops all three.
 set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
@@ -25,10 +25,10 @@ stop
 dotnet build BackEnd.slnx -v q -nologo
 dotnet build stubs/SqlServer -v q -nologo -o "$state/sqlserver" >/dev/null
 
-dotnet "$state/sqlserver/SqlServer.dll" 14330 002_Data/Schema.sql >"$state/sqlserver.log" 2>&1 &
+dotnet "$state/sqlserver/SqlServer.dll" 14330 Data/Schema.sql >"$state/sqlserver.log" 2>&1 &
 echo $! >"$state/sqlserver.pid"
 
-fastcgi-mono-server4 /applications=/:"$top/003_Controllers/src" /socket=tcp:127.0.0.1:9123 >"$state/fastcgi.log" 2>&1 &
+fastcgi-mono-server4 /applications=/:"$top/WebAppDp" /socket=tcp:127.0.0.1:9123 >"$state/fastcgi.log" 2>&1 &
 echo $! >"$state/fastcgi.pid"
 
 cat >"$state/nginx.conf" <<CONF
@@ -41,7 +41,7 @@ http {
     fastcgi_temp_path $state/fastcgi_temp;
     server {
         listen 127.0.0.1:8080;
-        root $top/003_Controllers/src;
+        root $top/WebAppDp;
         location / {
             include /etc/nginx/fastcgi_params;
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
