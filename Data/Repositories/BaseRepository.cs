@@ -54,17 +54,17 @@ namespace Data.Repositories
                     return null;
                 }
 
-                var forignKeyProps = item.GetType().GetProperties().Where(p => p.GetCustomAttributes(typeof(ForeignKeys), false).Any());
+                var foreignKeyProps = item.GetType().GetProperties().Where(p => p.GetCustomAttributes(typeof(ForeignKeys), false).Any());
 
-                foreach (var prop in forignKeyProps)
+                foreach (var prop in foreignKeyProps)
                 {
                     if (prop.PropertyType == typeof(IEnumerable<long>))
                     {
-                        var object1 = this.GetTableByAttribute();
-                        var TablaRelacion = string.Format(@"{0}To{1}", tableName, object1);
+                        var relatedTable = this.GetTableByAttribute();
+                        var TablaRelacion = string.Format(@"{0}To{1}", tableName, relatedTable);
                         var KeyForeignKey = string.Format(@"{0}Id", tableName);
                         
-                        sql = string.Format(@"SELECT {2}Id FROM [{0}] WHERE {1} = @Id", TablaRelacion , KeyForeignKey, object1);
+                        sql = string.Format(@"SELECT {2}Id FROM [{0}] WHERE {1} = @Id", TablaRelacion , KeyForeignKey, relatedTable);
                         
                         prop.SetValue(item, cn.Query<long>(sql, new { Id = id }));
                     }

@@ -49,9 +49,9 @@ namespace Data.Repositories
             using (var _connection = ConnectionManager.GetConnection())
             {
                 _connection.Open();
-                var sql = "select crop.Name, SUM(psb.Area) as TotalArea FROM CropRotationPlan as crp INNER JOIN PartSoilBlock as psb ON crp.PartSoilBlockId = psb.Id INNER JOIN Crop as crop ON crp.CropId = crop.Id WHERE (crp.CompanyId = @companyId) And (psb.MarketingYear = @marketinYear) GROUP BY crop.Name";
+                var sql = "select crop.Name, SUM(psb.Area) as TotalArea FROM CropRotationPlan as crp INNER JOIN PartSoilBlock as psb ON crp.PartSoilBlockId = psb.Id INNER JOIN Crop as crop ON crp.CropId = crop.Id WHERE (crp.CompanyId = @companyId) And (psb.MarketingYear = @marketingYear) GROUP BY crop.Name";
 
-                return await Task.FromResult(_connection.Query<ActualCropStatus>(sql, new { marketinYear = year, companyId = companyId }));
+                return await Task.FromResult(_connection.Query<ActualCropStatus>(sql, new { marketingYear = year, companyId = companyId }));
             }
         }
 
@@ -60,9 +60,9 @@ namespace Data.Repositories
             using (var _connection = ConnectionManager.GetConnection())
             {
                 _connection.Open();
-                var sql = "SELECT stock.Id as StockId, stock.Name, SUM(cp.Quantiy) as NeedQuantity, stock.MeasureId FROM CropRotationPlan as crp INNER JOIN CostPlan as cp ON crp.Id = cp.CrpId INNER JOIN PartSoilBlock as pb ON crp.PartSoilBlockId = pb.Id INNER JOIN StockItem as stock ON cp.StockItemId = stock.Id WHERE ((crp.CompanyId = @companyId) And (pb.MarketingYear = @marketinYear) AND (cp.StockItemId <> 0) AND (cp.[Status] = 0)) GROUP BY stock.Id, stock.Name, stock.MeasureId";
+                var sql = "SELECT stock.Id as StockId, stock.Name, SUM(cp.Quantiy) as NeedQuantity, stock.MeasureId FROM CropRotationPlan as crp INNER JOIN CostPlan as cp ON crp.Id = cp.CrpId INNER JOIN PartSoilBlock as pb ON crp.PartSoilBlockId = pb.Id INNER JOIN StockItem as stock ON cp.StockItemId = stock.Id WHERE ((crp.CompanyId = @companyId) And (pb.MarketingYear = @marketingYear) AND (cp.StockItemId <> 0) AND (cp.[Status] = 0)) GROUP BY stock.Id, stock.Name, stock.MeasureId";
 
-                return await Task.FromResult(_connection.Query<StockAlarmItem>(sql, new { marketinYear = year, companyId = companyId }));
+                return await Task.FromResult(_connection.Query<StockAlarmItem>(sql, new { marketingYear = year, companyId = companyId }));
             }
         }
 
@@ -71,9 +71,9 @@ namespace Data.Repositories
             using (var _connection = ConnectionManager.GetConnection())
             {
                 _connection.Open();
-                var sql = "SELECT stock.id as FuelId, stock.Name,SUM((pb.Area * cons.AverageConsumption)) as Consuption, stock.MeasureId FROM CropRotationPlan as crp INNER JOIN CostPlan as cp ON crp.Id = cp.CrpId INNER JOIN PartSoilBlock as pb ON crp.PartSoilBlockId = pb.Id INNER JOIN StockItem as stock ON cp.FuelId = stock.Id INNER JOIN WcatToMachine as cons ON ((cons.MachineId = cp.MachineryId) AND (cons.WorkId = cp.WorkId)) WHERE ((crp.CompanyId = @companyId) And (pb.MarketingYear = @marketinYear) AND (cp.[Status] = 0)) GROUP BY stock.id, stock.Name, stock.MeasureId";
+                var sql = "SELECT stock.id as FuelId, stock.Name,SUM((pb.Area * cons.AverageConsumption)) as Consuption, stock.MeasureId FROM CropRotationPlan as crp INNER JOIN CostPlan as cp ON crp.Id = cp.CrpId INNER JOIN PartSoilBlock as pb ON crp.PartSoilBlockId = pb.Id INNER JOIN StockItem as stock ON cp.FuelId = stock.Id INNER JOIN WcatToMachine as cons ON ((cons.MachineId = cp.MachineryId) AND (cons.WorkId = cp.WorkId)) WHERE ((crp.CompanyId = @companyId) And (pb.MarketingYear = @marketingYear) AND (cp.[Status] = 0)) GROUP BY stock.id, stock.Name, stock.MeasureId";
 
-                return await Task.FromResult(_connection.Query<StockAlarmFuel>(sql, new { marketinYear = year, companyId = companyId }));
+                return await Task.FromResult(_connection.Query<StockAlarmFuel>(sql, new { marketingYear = year, companyId = companyId }));
             }
         }
     }

@@ -45,7 +45,7 @@ namespace Data.Repositories
             }
         }
 
-        public static async Task<bool> ChangePaySate(this IRepository<Invoice> baseRepo, long invoiceId, bool type)
+        public static async Task<bool> ChangePayState(this IRepository<Invoice> baseRepo, long invoiceId, bool type)
         {
             using (SqlConnection connection = ConnectionManager.GetConnection())
             {

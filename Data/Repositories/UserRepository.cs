@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 namespace Data.Repositories {
 	public static class UserRepository
 	{
-		public static async Task<User> CheckCreditials(this IRepository<User> baseRepo, string nick, string pass)
+		public static async Task<User> CheckCredentials(this IRepository<User> baseRepo, string nick, string pass)
 		{
 			using (SqlConnection DB = ConnectionManager.GetConnection())
 			{

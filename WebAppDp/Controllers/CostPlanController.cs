@@ -18,7 +18,7 @@ namespace WebAppDp.Controllers
         public CostPlanController(CostPlanService service) : base(service) { }
         [Route("crp/{crpId}")]
         [HttpGet]
-        public async Task<IEnumerable<CostPlanViewModel>> GetAllCategory(long crpId) {
+        public async Task<IEnumerable<CostPlanViewModel>> GetAllCrp(long crpId) {
             return await Task.Run(
                     () =>
                     {
@@ -31,21 +31,21 @@ namespace WebAppDp.Controllers
         [HttpPost]
         public async Task<IEnumerable<Data.Attributes.WorkPlan>> LoadWorkPlan(FromToViewModel model)
         {
-            var id = IdentityHelper.CurrentUser.CompanyId;
-            var objData = await Task.FromResult(Service.GetWorkPlan(id, model.From, model.To, model.Type).Result);
+            var companyId = IdentityHelper.CurrentUser.CompanyId;
+            var objData = await Task.FromResult(Service.GetWorkPlan(companyId, model.From, model.To, model.Type).Result);
             return objData;
         }
         protected override CostPlan ModelToData(CostPlanViewModel model)
         {
-            var date = model.DateApplication;
-            var dateNow = model.DateCreate;
+            var dateApplication = model.DateApplication;
+            var dateCreate = model.DateCreate;
             if (model.DateApplicationString != null)
             {
-                date = DateTimeOffset.Parse(model.DateApplicationString);
+                dateApplication = DateTimeOffset.Parse(model.DateApplicationString);
             }
             if (model.DateCreateString != null)
             {
-                dateNow = DateTimeOffset.Parse(model.DateCreateString);
+                dateCreate = DateTimeOffset.Parse(model.DateCreateString);
             }
             return new CostPlan()
             {
@@ -57,18 +57,18 @@ namespace WebAppDp.Controllers
                 Id = model.Id,
                 Status = model.Status,
                 StockItemId = model.StockItemId,
-                DateCreate = dateNow,
+                DateCreate = dateCreate,
                 MachineryId = model.MachineryId,
                 WorkId = model.WorkId,
                 Quantiy = model.Quantiy,
                 N = model.N, S=model.S, P=model.P, K=model.K, FuelId = model.FuelId,
-                DateApplication = date
+                DateApplication = dateApplication
             };
         }
 
         protected override CostPlanViewModel DataToModel(CostPlan data)
         {
-            var mashinery = new MachineryViewModel();
+            var machinery = new MachineryViewModel();
             var workCategory = new WorkCategoryViewModel();
             var stockItem = new StockItemViewModel();
             var fuelItem = new StockItemViewModel();
@@ -76,7 +76,7 @@ namespace WebAppDp.Controllers
             if (data.MachineryId > 0)
             {
                 var controller = new MachineryController();
-                mashinery = controller.Get(data.MachineryId).Result;
+                machinery = controller.Get(data.MachineryId).Result;
             }
             if (data.WorkId > 0)
             {
@@ -107,7 +107,7 @@ namespace WebAppDp.Controllers
                 WorkId = data.WorkId,
                 Quantiy = data.Quantiy,
                 N = data.N, S=data.S, P=data.P, K=data.K,
-                machinery = mashinery,
+                machinery = machinery,
                 stockItem = stockItem,
                 workCategory = workCategory,
                 openStatus = false,

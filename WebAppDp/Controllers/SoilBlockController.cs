@@ -42,10 +42,10 @@ namespace WebAppDp.Controllers
         public async Task<IEnumerable<SoilBlockViewModel>> GetAll(long year)
         {
             var models = new List<SoilBlockViewModel>();
-            var CompanyId = IdentityHelper.CurrentUser.CompanyId;
+            var companyId = IdentityHelper.CurrentUser.CompanyId;
             return await Task.Run(() =>
             {
-                var data = Service.GetAll(CompanyId).Result;
+                var data = Service.GetAll(companyId).Result;
                 var count = Service.GetBlocksPartsCount(data.Select(b => b.Id), year).Result;
                 foreach (var item in data)
                 {
@@ -82,7 +82,7 @@ namespace WebAppDp.Controllers
         }
         protected SoilBlockViewModel DataToModel(SoilBlock data,long year = 0) 
         {
-            var part_service = new PartSoilBlockService();
+            var partService = new PartSoilBlockService();
             return new SoilBlockViewModel()
             {
                 CompanyId = data.CompanyId,
@@ -95,7 +95,7 @@ namespace WebAppDp.Controllers
                 K = data.K,
                 S = data.S,
                 P = data.P,
-                PartSoilBlocks = new PartSoilBlockController(part_service).GetPartBySoilBlockId(data.Id, year).Result
+                PartSoilBlocks = new PartSoilBlockController(partService).GetPartBySoilBlockId(data.Id, year).Result
             };
         }
 

@@ -95,12 +95,12 @@ namespace WebAppDp.Controllers
 
         protected override StockItemViewModel DataToModel(StockItem data)
         {
-            float PriceUnit = 0;
+            float priceUnit = 0;
             if (data.Price == 0 || data.Quantity == 0)
             {
-                PriceUnit = 0;
+                priceUnit = 0;
             }
-            else { PriceUnit = data.Price / data.Quantity; }
+            else { priceUnit = data.Price / data.Quantity; }
             var model = new StockItemViewModel()
             {
                 CategoryId = data.CategoryId,
@@ -120,7 +120,7 @@ namespace WebAppDp.Controllers
                 K = data.K,
                 categoryName = Enum.GetName(typeof(CategoryType), data.CategoryId),
                 measureName = Enum.GetName(typeof(Measure), data.MeasureId),
-                priceUnit = PriceUnit
+                priceUnit = priceUnit
 
             };
             return model;

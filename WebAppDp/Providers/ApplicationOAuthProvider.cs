@@ -18,7 +18,7 @@ namespace WebAppDp.Providers
         //signs in the user with his hashed password and puts his company, id and role into the token
         public override async Task GrantResourceOwnerCredentials(OAuthGrantResourceOwnerCredentialsContext context)
         {
-            var user = await new UserService().Repository.CheckCreditials(context.UserName, Utils.GetHash(context.Password));
+            var user = await new UserService().Repository.CheckCredentials(context.UserName, Utils.GetHash(context.Password));
             if (user == null)
             {
                 context.SetError("invalid_grant", "Uživatelské jméno nebo heslo je nesprávné.");

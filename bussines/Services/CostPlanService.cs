@@ -18,10 +18,10 @@ namespace bussines.Services
 
         public async Task<IEnumerable<WorkPlan>> GetWorkPlan(long companyId,string from,string to, bool type)
         {
-            var fromd = DateTime.ParseExact(from.Split('T')[0], "yyyy-MM-dd", CultureInfo.InvariantCulture);
-            var to1 = DateTime.ParseExact(to.Split('T')[0], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            var fromDate = DateTime.ParseExact(from.Split('T')[0], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            var toDate = DateTime.ParseExact(to.Split('T')[0], "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-            return await CostPlanRepository.LoadWorkPlan(Repository, companyId, fromd, to1, type);
+            return await CostPlanRepository.LoadWorkPlan(Repository, companyId, fromDate, toDate, type);
         }
     }
 }

@@ -20,9 +20,9 @@ namespace bussines.Services
         {
             return await CropRotationPlanRepository.GetPlansByYear(Repository, year, companyId);
         }
-        public async Task<IEnumerable<CropRotationPlan>> GetPlansByYearPartSoilBlockId(long year, long partSoildBlockId)
+        public async Task<IEnumerable<CropRotationPlan>> GetPlansByYearPartSoilBlockId(long year, long partSoilBlockId)
         {
-            return await CropRotationPlanRepository.GetPlansByYearPartSoilBlock(Repository, year, partSoildBlockId);
+            return await CropRotationPlanRepository.GetPlansByYearPartSoilBlock(Repository, year, partSoilBlockId);
         }
 
         public async Task<IEnumerable<Data.Attributes.ActualCropStatus>> ActualCropStatus(long year,long companyId)

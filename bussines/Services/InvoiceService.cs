@@ -57,7 +57,7 @@ namespace bussines.Services
 
         public async Task<bool> ChangePayState(long invoiceId, bool type)
         {
-            return await Task.FromResult(InvoiceRepository.ChangePaySate(Repository, invoiceId, type).Result);
+            return await Task.FromResult(InvoiceRepository.ChangePayState(Repository, invoiceId, type).Result);
         }
 
         public async Task<IEnumerable<Invoice>> GetAllFalseInvoices(long companyId, string from, string to)

@@ -7,9 +7,9 @@ namespace bussines.Services
 {
     public class VendorService : BaseService<Vendor>
     {
-        public async Task<Vendor> GetProductionVendor(long CopmanyId)
+        public async Task<Vendor> GetProductionVendor(long companyId)
         {
-            return await VendorRepository.GetProductionVendor(Repository, CopmanyId);
+            return await VendorRepository.GetProductionVendor(Repository, companyId);
         }
     }
 }
