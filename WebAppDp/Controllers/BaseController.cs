@@ -17,8 +17,7 @@ namespace WebAppDp.Controllers
         where TModel : BaseModel
         where TViewModel : IViewModel
     {
-        private IService<TModel> _serviceValue;
-        private IService<TModel> _service { get { return _serviceValue; } set { _serviceValue = value; } }
+        private IService<TModel> _service;
 
         public BaseController()
         {

@@ -13,8 +13,7 @@ namespace WebAppDp.Controllers
     [Authorize]
     public class CostPlanController : BaseController<CostPlan, CostPlanViewModel>
     {
-        private CostPlanService service;
-        public CostPlanService Service { get => service; set => service = value; }
+        public CostPlanService Service { get; set; }
         public CostPlanController(CostPlanService service) : base(service) { }
         [Route("crp/{crpId}")]
         [HttpGet]

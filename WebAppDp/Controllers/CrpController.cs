@@ -18,8 +18,7 @@ namespace WebAppDp.Controllers
             Service = service;
         }
 
-        bussines.Services.CropRotationPlanService service;
-        public bussines.Services.CropRotationPlanService Service { get => service; set => service = value; }
+        public bussines.Services.CropRotationPlanService Service { get; set; }
 
         [Route("crp/{partSoilBlockId}")]
         [HttpGet]

@@ -11,8 +11,7 @@ namespace WebAppDp.Controllers
     [Authorize()]
     public class HarvestedCropController : BaseController<HarvestedCrop, HarvestedCropViewModel> {
 
-        HarvestedCropService _service;
-        public HarvestedCropService Service { get => _service; set => _service = value; }
+        public HarvestedCropService Service { get; set; }
 
         public HarvestedCropController(HarvestedCropService service) : base(service)
         {

@@ -15,19 +15,8 @@ namespace WebAppDp.Controllers
     [Authorize]
     public class InvoiceController : BaseController<Invoice, InvoiceViewModel>
     {
-        private InvoiceService bl;
+        InvoiceService Service { get; set; }
 
-        InvoiceService Service
-        {
-            get
-            {
-                return bl;
-            }
-            set
-            {
-                bl = value;
-            }
-        }
         public InvoiceController(InvoiceService service) : base(new InvoiceService())
         {
             Service = service;

@@ -14,8 +14,7 @@ namespace WebAppDp.Controllers
     public class PartSoilBlockController : BaseController<PartSoilBlock, PartSoilBlockViewModel>
     {
 
-        private PartSoilBlockService bs;
-        public PartSoilBlockService Service { get => bs; set => bs = value; }
+        public PartSoilBlockService Service { get; set; }
 
         public PartSoilBlockController(PartSoilBlockService service) : base(service)
         {

@@ -16,8 +16,7 @@ namespace WebAppDp.Controllers
     public class SoilBlockController : BaseController<SoilBlock, SoilBlockViewModel>
     {
 
-        private SoilBlockService bt;
-        public SoilBlockService Service { get => bt; set => bt = value; }
+        public SoilBlockService Service { get; set; }
 
         public SoilBlockController(SoilBlockService service) : base(service)
         {

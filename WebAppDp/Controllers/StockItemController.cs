@@ -15,19 +15,7 @@ namespace WebAppDp.Controllers
     [Authorize]
     public class StockItemController : BaseController<Data.Models.StockItem, StockItemViewModel>
     {
-        bussines.Services.StockItemService bu;
-        public bussines.Services.StockItemService Service
-        {
-            get
-            {
-                return bu;
-            }
-
-            set
-            {
-                bu = value;
-            }
-        }
+        public bussines.Services.StockItemService Service { get; set; }
 
         public StockItemController(bussines.Services.StockItemService service) : base(service)
         {

@@ -11,19 +11,7 @@ namespace WebAppDp.Controllers
     [RoutePrefix("Vendor")]
     public class VendorController : BaseController<Data.Models.Vendor, VendorViewModel>
     {
-        bussines.Services.VendorService bv;
-        private bussines.Services.VendorService Service
-        {
-            get
-            {
-                return bv;
-            }
-
-            set
-            {
-                bv = value;
-            }
-        }
+        private bussines.Services.VendorService Service { get; set; }
 
         public VendorController(bussines.Services.VendorService service) : base(service)
         {

@@ -11,19 +11,7 @@ namespace WebAppDp.Controllers
     [Authorize]
     public class WcatToMachineController : BaseController<Data.Models.WcatToMachine, WcatToMachineViewModel>
     {
-        bussines.Services.WcatToMachineService bw;
-        private bussines.Services.WcatToMachineService Service
-        {
-            get
-            {
-                return bw;
-            }
-
-            set
-            {
-                bw = value;
-            }
-        }
+        private bussines.Services.WcatToMachineService Service { get; set; }
 
         public WcatToMachineController(bussines.Services.WcatToMachineService service):base(service)
         {
