@@ -96,11 +96,4 @@ namespace WebAppDp.Controllers
             return models.Select(DataToModel).ToList();
         }
     }
-
-    internal class BaseController
-    {
-        public BaseController()
-        {
-        }
-    }
 }
