@@ -37,10 +37,10 @@ namespace Data.Repositories
                 var item = connection.Query<Invoice>(sql, new { CompanyId = companyId, InvoiceNumber = invoiceNumber }).FirstOrDefault();
                 if (item == null)
                 {
-                    return await Task.FromResult<bool>(true);
+                    return await Task.FromResult(true);
                 } else
                 {
-                    return await Task.FromResult<bool>(false);
+                    return await Task.FromResult(false);
                 }
             }
         }
@@ -52,7 +52,7 @@ namespace Data.Repositories
                 connection.Open();
                 var sql = "UPDATE [Invoice] SET [PayState] = @Type WHERE [ID] = @InvoiceId";
                 connection.Query(sql, new { Type = type, InvoiceId = invoiceId });
-                return await Task.FromResult<bool>(true);
+                return await Task.FromResult(true);
 
             }
         }

@@ -15,9 +15,8 @@ namespace Data.Repositories {
 			using (SqlConnection DB = ConnectionManager.GetConnection())
 			{
 				DB.Open();
-				var sql = string.Format("SELECT * FROM [Vendor] WHERE ((CompanyId = @Id) AND (Production=1))");
-				var mach = await Task.FromResult(DB.Query<Vendor>(sql, new { Id = CompanyId }).FirstOrDefault());
-				return mach;
+				var sql = "SELECT * FROM [Vendor] WHERE ((CompanyId = @Id) AND (Production=1))";
+				return await Task.FromResult(DB.Query<Vendor>(sql, new { Id = CompanyId }).FirstOrDefault());
 			}
 		}
 	}

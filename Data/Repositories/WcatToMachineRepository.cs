@@ -15,8 +15,7 @@ namespace Data.Repositories {
 			{
 				DB.Open();
 				var sql = "SELECT AverageConsumption FROM [WcatToMachine] WHERE (WorkId = @workId) AND (MachineId = @machineId)";
-				var cons = await Task.FromResult(DB.Query<float>(sql, new { workId = workId, machineId = machineId }).Single());				
-				return cons;
+				return await Task.FromResult(DB.Query<float>(sql, new { workId = workId, machineId = machineId }).Single());
 			}
 		}
 	}

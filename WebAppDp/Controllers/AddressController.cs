@@ -1,5 +1,4 @@
 using System.Web.Http;
-using business;
 using bussines.Services;
 using Data.Models;
 using WebAppDp.ViewModels;
@@ -10,7 +9,7 @@ namespace WebAppDp.Controllers
     [Authorize]
     public class AddressController : BaseController<Address, AddressViewModel>
     {
-        public AddressController() : base((IService<Address>)new AddressService())
+        public AddressController() : base(new AddressService())
         {
         }
 

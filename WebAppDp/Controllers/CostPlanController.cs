@@ -18,12 +18,7 @@ namespace WebAppDp.Controllers
         [Route("crp/{crpId}")]
         [HttpGet]
         public async Task<IEnumerable<CostPlanViewModel>> GetAllCrp(long crpId) {
-            return await Task.Run(
-                    () =>
-                    {
-                        var renosSetup = Service.GetAllCrp(crpId).Result;
-                        return DataToModels(renosSetup);
-                    });
+            return await Task.Run(() => DataToModels(Service.GetAllCrp(crpId).Result));
         }
 
         [Route("loadWorkPlan")]
@@ -31,8 +26,7 @@ namespace WebAppDp.Controllers
         public async Task<IEnumerable<Data.Attributes.WorkPlan>> LoadWorkPlan(FromToViewModel model)
         {
             var companyId = IdentityHelper.CurrentUser.CompanyId;
-            var objData = await Task.FromResult(Service.GetWorkPlan(companyId, model.From, model.To, model.Type).Result);
-            return objData;
+            return await Task.FromResult(Service.GetWorkPlan(companyId, model.From, model.To, model.Type).Result);
         }
         protected override CostPlan ModelToData(CostPlanViewModel model)
         {

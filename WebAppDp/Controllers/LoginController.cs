@@ -79,7 +79,7 @@ namespace WebAppDp.Controllers
 
         private Task<InfoUserVM> GetInfoUser()
         {
-            var user = UserService.GetById(Convert.ToInt64(IdentityHelper.CurrentUser.Id)).Result;
+            var user = UserService.GetById(IdentityHelper.CurrentUser.Id).Result;
 
             InfoUserVM infoUser = new InfoUserVM
             {

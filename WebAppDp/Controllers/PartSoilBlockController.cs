@@ -25,7 +25,7 @@ namespace WebAppDp.Controllers
         [HttpGet, Route("GetPartBySoilBlockId/{SoilBlockId}/year/{year}")]
         public async Task<IEnumerable<PartSoilBlockViewModel>> GetPartBySoilBlockId(long SoilBlockId, long year)
         {
-            return await Task.FromResult<IEnumerable<PartSoilBlockViewModel>>(DataToModels(Service.GetBySoilBlock(SoilBlockId,year).Result));
+            return await Task.FromResult(DataToModels(Service.GetBySoilBlock(SoilBlockId,year).Result));
         }
 
         protected override PartSoilBlock ModelToData(PartSoilBlockViewModel model)

@@ -27,14 +27,14 @@ namespace WebAppDp.Controllers
         public virtual async Task<SoilBlockViewModel> Get(long id, long year)
         {
             var model = DataToModel(OwnOrNotFound(Service.GetById(id).Result), year);
-            return await Task.FromResult<SoilBlockViewModel>(model);
+            return await Task.FromResult(model);
         }
 
         [HttpPost, Route("create")]
         public async Task<IEnumerable<PartSoilBlockViewModel>> PostAndGetParts(SoilBlockViewModel model)
         {
             var data = Service.PutAndGetParts(ModelToData(model), model.CountPartsSoilBlocks).Result;
-            return await Task<IEnumerable<PartSoilBlockViewModel>>.Run(() => PartSoilBlockHelper.DataToModels(data));
+            return await Task.Run(() => PartSoilBlockHelper.DataToModels(data));
         }
 
         [Route("all/{year}"), HttpGet]

@@ -34,16 +34,14 @@ namespace WebAppDp.Controllers
         public async Task<IEnumerable<StockItem>> GetAllCategory(long CategoryId)
         {
             var data = Service.GetAllCategory(CategoryId, IdentityHelper.CurrentUser.CompanyId).Result;
-            var models = await Task.Run(() => DataToModels(data));
-            return models;
+            return await Task.Run(() => DataToModels(data));
         }
 
         [Route("status")]
         [HttpGet]
         public async Task<IEnumerable<StockStatus>> GetStockStatus()
         {
-            var data = await Service.GetStockStatus(IdentityHelper.CurrentUser.CompanyId);
-            return data;
+            return await Service.GetStockStatus(IdentityHelper.CurrentUser.CompanyId);
         }
 
 
@@ -53,8 +51,7 @@ namespace WebAppDp.Controllers
         public async Task<IEnumerable<StockItem>> GetCategoryByRelation(long categoryId, long RelationId)
         {
             var data = Service.GetCategoryByRelation(categoryId, RelationId).Result;
-            var models = await Task.Run(() => DataToModels(data));
-            return models;
+            return await Task.Run(() => DataToModels(data));
         }
 
         protected override StockItem ModelToData(StockItemViewModel model)

@@ -22,8 +22,7 @@ namespace WebAppDp.Controllers
         [HttpGet]
         public async Task<Data.Models.Vendor> GetProductionVendor()
         {
-            var model = await Service.GetProductionVendor(IdentityHelper.CurrentUser.CompanyId);
-            return model;
+            return await Service.GetProductionVendor(IdentityHelper.CurrentUser.CompanyId);
         }
 
         protected override Data.Models.Vendor ModelToData(VendorViewModel model)

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Security.Claims;
 using System.Threading;
-using bussines.Services;
 using Data.Enums;
 using Data.Models;
 
@@ -16,7 +15,6 @@ namespace WebAppDp.Helpers
 
         private static User GetCurrentUser()
         {
-            var authBussines = new CompanyService();
             var user = new User();
             var identity = Thread.CurrentPrincipal.Identity as ClaimsIdentity;
             var claims = identity.Claims.ToDictionary(c => c.Type, c => c.Value);

@@ -5,7 +5,6 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace bussines.Managers
@@ -18,7 +17,6 @@ namespace bussines.Managers
         public Stream ExportCropRotationExcel(int year, long companyId)
         {
             var rootTemp = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xlsx");
-            var assembly = Assembly.GetExecutingAssembly();
             using (var exportTemplateStream = new FileStream(rootTemp, 
                 FileMode.OpenOrCreate, FileAccess.Write))
             {

@@ -22,8 +22,7 @@ namespace bussines.Services
                     Description="test"
                 });
             }
-            var result= await service.GetBySoilBlock(soilBlockId, DateTime.UtcNow.Year);
-            return result;
+            return await service.GetBySoilBlock(soilBlockId, DateTime.UtcNow.Year);
         }
 
         public override async Task Delete(long id)
